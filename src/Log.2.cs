@@ -5,41 +5,8 @@ using System.IO;
 
 namespace UtilityLib
 {
-    public class Log
+    public partial class Log
     {
-        private string _fileName;
-        private DateTime _lastLogTime;
-        private bool _addedKey;
-        public static Log Instance { get; private set; }
-        public LogLevel LogLevel { get; set; }
-        static Log()
-        {
-            Instance = new Log();
-        }
-
-        private Log()
-        {
-            _lastLogTime = DateTime.Now;
-            _fileName = GetFileName();
-            Load();
-        }
-
-        public void Load()
-        {
-            LogLevel = (LogLevel)Reg.CurrentUser.GetValue<int>("LogLevel", (int)UtilityLib.LogLevel.Error);
-        }
-
-
-        public void Save()
-        {
-            Reg.CurrentUser.SetValue("LogLevel", (int)LogLevel);
-        }
-        private string GetFileName()
-        {
-            return Path.Combine(Path.GetTempPath(), string.Format("{0}_{1:yyyyMMdd}.log", Misc.ProductName, DateTime.Now));
-        }
-
-
         public void AddMsg(LogLevel level, bool addSeparator, string format, params object[] args)
         {
             AddMsg(level, addSeparator, string.Format(format, args));
@@ -58,9 +25,9 @@ namespace UtilityLib
             if (level > LogLevel) return;
             if (DateTime.Now.Date != _lastLogTime.Date) _fileName = GetFileName();
             StringBuilder sb = new StringBuilder();
-            if (_addedKey)
+            if (_sb.Length > 0)
             {
-                sb.Append("\n"); _addedKey = false;
+                sb.Append(_sb).Append("\n"); _sb.Clear();
             }
             if (level == UtilityLib.LogLevel.None)
             {
@@ -74,13 +41,6 @@ namespace UtilityLib
             Save(sb.ToString());
             _lastLogTime = DateTime.Now;
         }
-        public void AddKey(LogLevel level, string key)
-        {
-            if (level > LogLevel) return;
-            Save(key);
-            _addedKey = true;
-        }
-
         public void Save(string text)
         {
             try

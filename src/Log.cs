@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace UtilityLib
 {
-    public class Log
+    public partial class Log
     {
         public static Log Instance { get; private set; }
 

@@ -163,7 +163,7 @@ namespace UtilityLib
                     yield return e.Current;
                 }
 
-                for (var i = start; i < count; i++)
+                for (var i = 0; i < count; i++)
                 {
                     if (!e.MoveNext())
                         yield break;

@@ -1,0 +1,4 @@
+namespace UtilityLib
+{
+    public enum LogLevel { None, Error, Warning, Info, Debug }
+}
