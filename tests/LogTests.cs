@@ -7,7 +7,7 @@ namespace UtilityLib.Tests
 {
     public class LogTests
     {
-        static string LogText()
+        internal static string LogText()
         {
             string file = Path.Combine(Path.GetTempPath(), string.Format("{0}_{1:yyyyMMdd}.log", Misc.ProductName, DateTime.Now));
             return File.Exists(file) ? File.ReadAllText(file) : string.Empty;

@@ -41,8 +41,7 @@ namespace UtilityLib.Tests
             Assert.Null(typeof(Sample).XmlDeserialize(file));
             File.WriteAllText(file, "<Sample><Name>");
             Assert.Null(typeof(Sample).XmlDeserialize(file));
-            string log = File.ReadAllText(Path.Combine(Path.GetTempPath(), string.Format("{0}_{1:yyyyMMdd}.log", Misc.ProductName, DateTime.Now)));
-            Assert.Contains(" 1 MiscExtensions.XmlDeserialize fileName='" + file + "'", log);
+            Assert.Contains(" 1 MiscExtensions.XmlDeserialize fileName='" + file + "'", LogTests.LogText());
         }
 
         [Fact]
