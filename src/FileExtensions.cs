@@ -16,7 +16,11 @@ namespace UtilityLib
         public static string SaveToTempFile(this string content, string fileExt = null)
         {
             string tempFile = Path.GetTempFileName();
-            if (fileExt != null) tempFile = tempFile.Replace(".tmp", fileExt);
+            if (fileExt != null)
+            {
+                File.Delete(tempFile);
+                tempFile = tempFile.Replace(".tmp", fileExt);
+            }
             File.WriteAllText(tempFile, content);
             return tempFile;
         }
@@ -47,9 +51,12 @@ namespace UtilityLib
                     MessageBox.Show(string.Format("Cannot find the file '{0}'", fileName));
                     return;
                 }
-                Process myProcess = new Process(); myProcess.StartInfo.FileName = fileName;
-                myProcess.StartInfo.ErrorDialog = true;
-                myProcess.Start();
+                using (Process myProcess = new Process())
+                {
+                    myProcess.StartInfo.FileName = fileName;
+                    myProcess.StartInfo.ErrorDialog = true;
+                    myProcess.Start();
+                }
             }
         }
     }

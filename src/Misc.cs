@@ -23,7 +23,7 @@ namespace UtilityLib
         {
             get
             {
-                return Assembly.GetEntryAssembly().GetName().Version.ToString().TrimEnd(new char[] { '.', '0' });
+                return System.Text.RegularExpressions.Regex.Replace(Assembly.GetEntryAssembly().GetName().Version.ToString(), @"(\.0)+$", "");
             }
         }
 

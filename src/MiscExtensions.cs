@@ -18,12 +18,12 @@ namespace UtilityLib
         {
             try
             {
-                string dir = fileName.Substring(0, fileName.LastIndexOf("\\"));
-                if (!Directory.Exists(dir))
+                string dir = Path.GetDirectoryName(fileName);
+                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
 
                 XmlSerializer x = new XmlSerializer(obj.GetType());
-                using (XmlTextWriter w = new XmlTextWriter(fileName, Encoding.ASCII))
+                using (XmlTextWriter w = new XmlTextWriter(fileName, Encoding.UTF8))
                 {
                     w.Formatting = Formatting.Indented;
                     x.Serialize(w, obj);
@@ -106,8 +106,8 @@ namespace UtilityLib
 
             foreach (var pi in obj1.GetType().GetProperties())
             {
-                string s1 = pi.GetValue(obj1, null).ToString();
-                string s2 = pi.GetValue(obj2, null).ToString();
+                string s1 = pi.GetValue(obj1, null)?.ToString();
+                string s2 = pi.GetValue(obj2, null)?.ToString();
                 if (s1 != s2)
                     return false;
             }
@@ -122,8 +122,8 @@ namespace UtilityLib
                 s += "-";
                 ts = -ts;
             }
-            if (ts.Hours > 0)
-                s += ts.Hours + "h";
+            if (ts.TotalHours >= 1)
+                s += (int)ts.TotalHours + "h";
             if (ts.Minutes > 0)
                 s += ts.Minutes + "m";
 

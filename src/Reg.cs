@@ -36,7 +36,8 @@ namespace UtilityLib
                 string subKey = GetSubKey(null, basePath);
                 Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(subKey, true);
                 if (key == null) key = _rootKey.CreateSubKey(subKey);
-                key.CreateSubKey(name);
+                using (key)
+                    key.CreateSubKey(name)?.Close();
                 return true;
             }
             catch (Exception ex)
@@ -51,8 +52,8 @@ namespace UtilityLib
             try
             {
                 string subKey = GetSubKey(null, basePath);
-                Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(subKey, true);
-                if (key != null) key.DeleteValue(name, false);
+                using (Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(subKey, true))
+                    if (key != null) key.DeleteValue(name, false);
                 return true;
             }
             catch (Exception ex)
@@ -70,7 +71,8 @@ namespace UtilityLib
                 Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(subKey, true);
                 if (key == null) key = _rootKey.CreateSubKey(subKey);
                 if (value == null) value = string.Empty;
-                key.SetValue(name, value);
+                using (key)
+                    key.SetValue(name, value);
                 return true;
             }
             catch (Exception ex)
@@ -82,12 +84,14 @@ namespace UtilityLib
 
         public T GetValue<T>(string name, T defaultValue, string keyName = null, string basePath = null)
         {
-            Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(GetSubKey(keyName, basePath), false);
-            if (key != null)
+            using (Microsoft.Win32.RegistryKey key = _rootKey.OpenSubKey(GetSubKey(keyName, basePath), false))
             {
-                object result = key.GetValue(name);
-                if (result != null)
-                    return (T)Convert.ChangeType(key.GetValue(name), typeof(T));
+                if (key != null)
+                {
+                    object result = key.GetValue(name);
+                    if (result != null)
+                        return (T)Convert.ChangeType(key.GetValue(name), typeof(T));
+                }
             }
             return defaultValue;
         }

@@ -22,15 +22,27 @@ namespace UtilityLib.Tests
         }
 
         [Fact]
-        public void XmlRoundTripInANewFolder()
+        public void XmlRoundTrips()
         {
-            var sample = new Sample { Name = "a", Count = 2 };
+            var sample = new Sample { Name = "Zo\u00eb", Count = 2 };
             string file = NewPath("sample.xml");
             sample.XmlSerialize(file);
             var back = (Sample)typeof(Sample).XmlDeserialize(file);
             Assert.True(back.IsSameAs(sample));
             back.Count = 3;
             Assert.False(back.IsSameAs(sample));
+
+            string plainName = Guid.NewGuid().ToString("N") + ".xml";
+            sample.XmlSerialize(plainName);
+            Assert.True(((Sample)typeof(Sample).XmlDeserialize(plainName)).IsSameAs(sample));
+            File.Delete(plainName);
+        }
+
+        [Fact]
+        public void IsSameAsComparesNullProperties()
+        {
+            Assert.True(new Sample().IsSameAs(new Sample()));
+            Assert.False(new Sample().IsSameAs(new Sample { Name = "a" }));
         }
 
         [Fact]
