@@ -72,7 +72,7 @@ namespace UtilityLib
             var tabControl = Parent as TabControl;
             if (tabControl.Items.Count > 1)
             {
-                ((TabControl)Parent).Items.Remove(this);
+                tabControl.Items.Remove(this);
             }
         }
 
