@@ -14,10 +14,10 @@ namespace UtilityLib
             ToolBarTray.SetIsLocked(this, true);
             Margin = new Thickness(-2, 0, -10, 0);
             VerticalAlignment = VerticalAlignment.Center;
-            this.Loaded += new RoutedEventHandler(ToolBarEx_Loaded);
+            this.Loaded += new RoutedEventHandler(XToolBar_Loaded);
         }
 
-        private void ToolBarEx_Loaded(object sender, RoutedEventArgs e)
+        private void XToolBar_Loaded(object sender, RoutedEventArgs e)
         {
             //Remarks code when need overflow
             FrameworkElement overflowGrid = Template.FindName("OverflowGrid", this) as FrameworkElement;
