@@ -90,7 +90,7 @@ namespace UtilityLib
                 {
                     object result = key.GetValue(name);
                     if (result != null)
-                        return (T)Convert.ChangeType(key.GetValue(name), typeof(T));
+                        return (T)Convert.ChangeType(result, typeof(T));
                 }
             }
             return defaultValue;
